@@ -28,7 +28,7 @@ public class LevelManager : MonoBehaviour
     public Sprite heartFull, heartEmpty;
 
     [HideInInspector]
-    public int maxHealth;
+    public int maxHealth = 3;
     public int currentHealth;
 
     public AudioSource hurtPlayerSound, healthUpSound;

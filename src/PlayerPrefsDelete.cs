@@ -15,8 +15,8 @@ public class PlayerPrefsDelete : MonoBehaviour {
 	/// <summary>
 	/// Clears all saved progress when the player touches this object.
 	/// </summary>
-	void OnCollisionEnter2d(Collider2D other) {
-		if(other.tag == "Player"){
+	void OnCollisionEnter2D(Collision2D other) {
+		if(other.gameObject.tag == "Player"){
 			PlayerPrefs.DeleteAll();
 		}
 	}

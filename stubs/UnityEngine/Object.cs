@@ -24,6 +24,7 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public override bool Equals(object o) { return o is Object other ? this == other : (o == null && IsNull(this)); }
 		public override int GetHashCode() { return base.GetHashCode(); }
+		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		public static void Destroy(Object obj) { Host.Destroy(obj, false); }
 		public static void DestroyImmediate(Object obj) { Host.Destroy(obj, true); }
@@ -95,7 +96,7 @@ namespace UnityEngine
 			if (own != null) return own;
 			foreach (var child in transform.children)
 			{
-				if (!child.gameObject.activeInHierarchy) continue;
+				if (!child.gameObject.activeSelf) continue;
 				var found = child.gameObject.GetComponentInChildren<T>();
 				if (found != null) return found;
 			}
