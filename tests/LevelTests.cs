@@ -1,0 +1,173 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class LevelTests : World
+{
+	static LevelManager manager;
+	static PlayerController player;
+
+	static void Level(string name, Action extra = null)
+	{
+		Load(name, () => { Scenes.LevelBase(); if (extra != null) extra(); });
+		Host.Frame();
+		manager = UnityEngine.Object.FindObjectOfType<LevelManager>();
+		player = UnityEngine.Object.FindObjectOfType<PlayerController>();
+	}
+
+	static GameObject Obj(string name, float x, params Type[] components) { return Scenes.Obj(name, new Vector3(x, 0f, 0f), components); }
+
+	static void Touch(GameObject other) { Host.Contact(player.gameObject, other); }
+
+	[Fact]
+	public void HurtRespawnAndGameOver()
+	{
+		Level("Level0", Scenes.Level0);
+		manager.HurtPlayer(1);
+		Assert.Equal(2, manager.currentHealth);
+		Assert.Equal(new[] { manager.heartFull, manager.heartFull, manager.heartEmpty }, new[] { manager.heart1.sprite, manager.heart2.sprite, manager.heart3.sprite });
+		Assert.Equal(player.knockBackForce, player.myRigidBody.velocity.y);
+		Assert.True(player.invincible);
+		manager.HurtPlayer(1);
+		Assert.Equal(2, manager.currentHealth);
+
+		var checkpoint = GameObject.Find("Checkpoint");
+		Touch(checkpoint);
+		Touch(checkpoint);
+		Assert.Equal("CheckpointActive", checkpoint.GetComponent<SpriteRenderer>().sprite.name);
+		Assert.True(checkpoint.GetComponent<AudioSource>().isPlaying);
+		Host.Frame();
+		Assert.Null(GameObject.Find("IdleParticles"));
+		var crate = Obj("Crate", 5f, typeof(ResetOnRespawn), typeof(Rigidbody2D));
+		Run(1.3f);
+		crate.transform.position = new Vector3(9f, 9f, 0f);
+
+		manager.HurtPlayer(2);
+		Host.Frame();
+		Assert.Equal(4, manager.currentLives);
+		Assert.False(player.gameObject.activeSelf);
+		Run(manager.waitToRespawn + 0.1f);
+		Assert.True(player.gameObject.activeSelf);
+		Assert.Equal(new Vector3(6.5f, 1.5f, 0f), player.transform.position);
+		Assert.Equal(new Vector3(5f, 0f, 0f), crate.transform.position);
+		Assert.Equal(3, manager.currentHealth);
+
+		Run(2f);
+		var killPlane = GameObject.Find("KillPlane");
+		Touch(killPlane);
+		Touch(killPlane);
+		Assert.Equal(3, manager.currentLives);
+		Run(3f);
+
+		manager.currentLives = 1;
+		Touch(killPlane);
+		Assert.True(manager.gameOverScreen.activeSelf);
+		Assert.Equal(1, PlayerPrefs.GetInt("GameOver"));
+		Run(4.9f);
+		Assert.Equal("Level0", Scene);
+		Run(0.2f);
+		Assert.Equal("MainMenu", Scene);
+	}
+
+	[Fact]
+	public void CoinsAndPickUps()
+	{
+		Level("Level0", Scenes.Level0);
+		Touch(GameObject.Find("Coin"));
+		Assert.True(manager.coinSound.isPlaying);
+		Assert.Equal(0, manager.coinCount);
+		Run(1f);
+		Assert.Equal(1, manager.coinCount);
+		Assert.Null(GameObject.Find("Coin"));
+
+		manager.coinCount = 98;
+		var coin = Scenes.Prefab("Coin", typeof(Coin), typeof(Animator), typeof(BoxCollider2D));
+		coin.GetComponent<Coin>().coinValue = 1;
+		coin.GetComponent<Coin>().collectSpeed = 30f;
+		var big = Obj("BigCoin", 2f, typeof(CoinBig), typeof(SpriteRenderer), typeof(BoxCollider2D));
+		big.GetComponent<CoinBig>().bigCoinValue = 2;
+		big.GetComponent<CoinBig>().coin = coin;
+		Host.Frame();
+		Touch(big);
+		Run(0.2f);
+		var coins = UnityEngine.Object.FindObjectsOfType<Coin>();
+		Assert.Equal(2, coins.Length);
+		Assert.Equal(player.transform.position, coins[0].transform.position);
+		Assert.Null(GameObject.Find("BigCoin"));
+		foreach (var c in coins) Touch(c.gameObject);
+		Run(1f);
+		Assert.Equal(0, manager.coinCount);
+		Assert.Equal(6, manager.currentLives);
+
+		manager.currentHealth = 1;
+		var heal = Obj("Heal", 2f, typeof(ExtraHealth), typeof(BoxCollider2D));
+		heal.GetComponent<ExtraHealth>().healthToGive = 5;
+		var life = Obj("Life", 2f, typeof(ExtraLife), typeof(AudioSource), typeof(BoxCollider2D));
+		life.GetComponent<ExtraLife>().livesToGive = 2;
+		life.GetComponent<ExtraLife>().collectSpeed = 30f;
+		Host.Frame();
+		Touch(heal);
+		Touch(life);
+		Assert.Equal(3, manager.currentHealth);
+		Assert.Equal(6, manager.currentLives);
+		Run(1f);
+		Assert.Equal(8, manager.currentLives);
+		Assert.Equal("x8", manager.livesText.text);
+	}
+
+	[Fact]
+	public void SecretCoinsTreasureBoxAndWeapons()
+	{
+		Level("Level2");
+		var coin = Scenes.Prefab("Coin", typeof(Coin));
+		var spawner = Obj("Secret", 1f, typeof(SecretCoinSpawner), typeof(ShakeCameraController), typeof(AudioSource), typeof(BoxCollider2D)).GetComponent<SecretCoinSpawner>();
+		spawner.coin = coin;
+		spawner.groundHole = spawner.stompParticle = spawner.textBlock = Scenes.Prefab("Effect");
+		Host.Frame();
+		var stompBox = player.stompBox;
+		player.myRigidBody.velocity = new Vector2(0f, -4f);
+		Host.Frame();
+		Host.Contact(stompBox, spawner.gameObject);
+		Assert.Empty(UnityEngine.Object.FindObjectsOfType<Coin>());
+		player.myRigidBody.velocity = new Vector2(0f, -6f);
+		Host.Contact(stompBox, spawner.gameObject);
+		int spilled = UnityEngine.Object.FindObjectsOfType<Coin>().Length;
+		Assert.InRange(spilled, 5, 14);
+		Assert.Equal(10f, player.myRigidBody.velocity.y);
+		Host.Contact(stompBox, spawner.gameObject);
+		Assert.Equal(spilled, UnityEngine.Object.FindObjectsOfType<Coin>().Length);
+
+		var box = Obj("Box", 4f, typeof(TreasureBoxController), typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(ShakeCameraController), typeof(AudioSource), typeof(BoxCollider2D)).GetComponent<TreasureBoxController>();
+		box.hitsUntilOpen = 2;
+		box.jumpForce = 3f;
+		box.grounded = true;
+		box.treasureHit = Scenes.Sound("TreasureHit");
+		box.treasureParticles = Scenes.Prefab("TreasureParticles");
+		box.allTreasures = new GameObject[20];
+		for (int i = 0; i < 20; i++) box.allTreasures[i] = Scenes.Prefab("Treasure", typeof(WeaponCollectible), typeof(BoxCollider2D));
+		manager.minLevelWeapon = manager.maxLevelWeapon = 4;
+		Host.Frame();
+		var bullet = Obj("Bullet", 4f, typeof(BoxCollider2D));
+		bullet.tag = "Bullet";
+		Host.Contact(box.gameObject, bullet);
+		Host.Contact(box.gameObject, bullet);
+		Assert.Equal(1, box.hitsUntilOpen);
+		Assert.Equal(3f, box.GetComponent<Rigidbody2D>().velocity.y);
+		Host.Contact(box.gameObject, GameObject.Find("Ground"), "OnCollisionEnter2D");
+		Host.Contact(box.gameObject, bullet);
+		Assert.Empty(UnityEngine.Object.FindObjectsOfType<WeaponCollectible>());
+		Host.Contact(box.gameObject, GameObject.Find("Ground"), "OnCollisionEnter2D");
+		Assert.Equal(LayerMask.NameToLayer("Inactive"), box.gameObject.layer);
+		var treasures = UnityEngine.Object.FindObjectsOfType<WeaponCollectible>();
+		Assert.Equal(3, treasures.Length);
+
+		treasures[0].weaponType = 4;
+		Host.Frame();
+		Touch(treasures[0].gameObject);
+		Assert.Equal(4, player.activeWeapon);
+		Assert.Equal(4, PlayerPrefs.GetInt("Weapon"));
+		Assert.Equal("Momma always says, don't throw your chicken!", manager.speechText.text);
+		Assert.Equal(1, PlayerPrefs.GetInt("PouletText"));
+	}
+}
