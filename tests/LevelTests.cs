@@ -10,7 +10,13 @@ public class LevelTests : World
 
 	static void Level(string name, Action extra = null)
 	{
-		Load(name, () => { Scenes.LevelBase(); if (extra != null) extra(); });
+		Host.Scene(name, () => { Scenes.LevelBase(); if (extra != null) extra(); });
+		Enter(name);
+	}
+
+	static void Enter(string name)
+	{
+		Host.Load(name);
 		Host.Frame();
 		manager = UnityEngine.Object.FindObjectOfType<LevelManager>();
 		player = UnityEngine.Object.FindObjectOfType<PlayerController>();
@@ -169,5 +175,199 @@ public class LevelTests : World
 		Assert.Equal(4, PlayerPrefs.GetInt("Weapon"));
 		Assert.Equal("Momma always says, don't throw your chicken!", manager.speechText.text);
 		Assert.Equal(1, PlayerPrefs.GetInt("PouletText"));
+	}
+
+	[Fact]
+	public void FourLettersGiveTheLevelBonusAndLives()
+	{
+		Level("Level1", () =>
+		{
+			for (int i = 0; i < 4; i++)
+			{
+				var slot = Scenes.Obj("Sigi" + i, new Vector3(-8f + i, 4f, 0f), typeof(SigiBonusUI), typeof(Image), typeof(AudioSource)).GetComponent<SigiBonusUI>();
+				slot.myIndex = i;
+				slot.livesToGive = 3;
+				slot.collectSpeed = 40f;
+				slot.bonusSprite = new Sprite { name = "Letter" };
+				var letter = Obj("Letter" + i, 2f + i, typeof(SigiCollectible), typeof(AudioSource), typeof(BoxCollider2D)).GetComponent<SigiCollectible>();
+				letter.myIndex = i;
+				letter.collectSpeed = 40f;
+			}
+		});
+		for (int i = 0; i < 3; i++)
+		{
+			Touch(GameObject.Find("Letter" + i));
+			Assert.Equal(1, PlayerPrefs.GetInt("Sigi" + i));
+			Run(0.5f);
+			Assert.Equal(i + 1, PlayerPrefs.GetInt("BonusCount"));
+			Assert.Null(GameObject.Find("Letter" + i));
+		}
+		Assert.Equal("Letter", GameObject.Find("Sigi0").GetComponent<Image>().sprite.name);
+		Assert.Equal(0, PlayerPrefs.GetInt("Level1SigiBonus"));
+		Touch(GameObject.Find("Letter3"));
+		Run(0.5f);
+		Assert.True(manager.collected4Sigis.isPlaying);
+		Assert.Equal(1, PlayerPrefs.GetInt("Level1SigiBonus"));
+		Run(4f);
+		Assert.Equal(8, manager.currentLives);
+		Assert.Null(GameObject.Find("Sigi3"));
+	}
+
+	static void BonusLevels()
+	{
+		Host.Scene("Level3", () =>
+		{
+			var manager = Scenes.LevelBase();
+			Scenes.Obj("CaveBonusEntranceLeft", new Vector3(10f, 0f, 0f));
+			manager.bonusLevelEnter = Scenes.Obj("BonusLevelEnter", new Vector3(0f, 0f, 0f), typeof(BonusLevelEnter), typeof(BoxCollider2D));
+			manager.bonusLevelEnter.GetComponent<BonusLevelEnter>().waitToLoad = 1f;
+		});
+		Host.Scene("Level3Bonus", () =>
+		{
+			Scenes.LevelBase().isBonusLevel = true;
+			var exit = Scenes.Obj("BonusLevelExit", typeof(BonusLevelExit), typeof(BoxCollider2D)).GetComponent<BonusLevelExit>();
+			exit.farBG = exit.middleBG = exit.closeBG = Scenes.Inactive(Scenes.Obj("CaveBackground"));
+			exit.normalBackgroundClouds = exit.normalBackgroundMiddle = exit.normalBackgroundClose = Scenes.Obj("Sky");
+		});
+	}
+
+	[Fact]
+	public void BonusCaveIsEnteredAndLeftAtItsExit()
+	{
+		BonusLevels();
+		Enter("Level3");
+		var enter = GameObject.Find("BonusLevelEnter");
+		Assert.Equal(11f, enter.transform.position.x);
+		manager.coinCount = 7;
+		int daytime = manager.dayTime;
+		Touch(enter);
+		Assert.False(player.canMove);
+		Assert.Equal(7, PlayerPrefs.GetInt("Coins"));
+		Assert.Equal(5, PlayerPrefs.GetInt("Lives"));
+		Assert.Equal(daytime, PlayerPrefs.GetInt("CurrentDaytime"));
+		Assert.Equal("Level3", PlayerPrefs.GetString("CurrentLevel"));
+		Run(1.1f);
+		Assert.Equal("Level3Bonus", Scene);
+		Host.Frame();
+		Assert.True(GameObject.Find("CaveBackground").activeSelf);
+		Assert.Null(GameObject.Find("Sky"));
+		Object_Find<LevelManager>().addBonusLife = 2;
+		Host.Contact(Object_Find<PlayerController>().gameObject, GameObject.Find("BonusLevelExit"));
+		Assert.Equal(1, PlayerPrefs.GetInt("FromBonusLevel"));
+		Assert.Equal(2, PlayerPrefs.GetInt("BonusCount"));
+		Run(1.1f);
+		Assert.Equal("Level3", Scene);
+		Host.Frame();
+		manager = Object_Find<LevelManager>();
+		Assert.Equal(30f, Object_Find<PlayerController>().transform.position.x);
+		Assert.Equal(daytime, manager.dayTime);
+		Assert.Null(GameObject.Find("BonusLevelEnter"));
+		Assert.Equal(0, PlayerPrefs.GetInt("FromBonusLevel"));
+	}
+
+	static T Object_Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
+
+	[Fact]
+	public void LevelEndSavesUnlocksAndLoadsTheMap()
+	{
+		Level("Level0", Scenes.Level0);
+		manager.coinCount = 12;
+		Touch(GameObject.Find("LevelEnd"));
+		Assert.False(player.canMove);
+		Run(0.7f);
+		Assert.True(player.myAnimator.GetBool("Dance"));
+		Assert.True(Object_Find<MusicController>().stingerMusic.isPlaying);
+		Run(1f);
+		Assert.True(player.myAnimator.GetBool("Fart"));
+		Run(0.6f);
+		Assert.Equal(player.moveSpeed, player.myRigidBody.velocity.x);
+		Assert.True(manager.fadeOutScreen.activeSelf);
+		Run(1f);
+		Assert.Equal("LevelSelect", Scene);
+		Assert.Equal(12, PlayerPrefs.GetInt("Coins"));
+		Assert.Equal(5, PlayerPrefs.GetInt("Lives"));
+		Assert.Equal(0, PlayerPrefs.GetInt("LastPlayedLevel"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Level1"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Level0Done"));
+		Assert.Equal(2, PlayerPrefs.GetInt("CurrentDaytime"));
+	}
+
+	[Fact]
+	public void PauseStopsTimeAndLeavesTheLevel()
+	{
+		PlayerPrefs.SetInt("Language", 1);
+		Level("Level0", Scenes.Level0);
+		var pause = Object_Find<PauseScreen>();
+		Assert.False(pause.levelsButton.interactable);
+		Assert.Equal("Niveaux *", pause.levelsButton.GetComponentInChildren<Text>().text);
+		Assert.Equal("Continuer", pause.continueButton.GetComponentInChildren<Text>().text);
+		manager.currentLives = 3;
+		Host.Key("Escape", true);
+		Host.Frame();
+		Host.Key("Escape", false);
+		Assert.True(pause.thePauseScreen.activeSelf);
+		Assert.Equal(3, PlayerPrefs.GetInt("Lives"));
+		Assert.Equal(1f, Time.timeScale);
+		Host.Frame();
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal("ResumeButton", Object_Find<UnityEngine.EventSystems.EventSystem>().currentSelectedGameObject.name);
+		Host.Key("Escape", true);
+		Host.Frame();
+		Host.Key("Escape", false);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(pause.thePauseScreen.activeSelf);
+
+		PlayerPrefs.SetInt("Level0Done", 1);
+		Level("Level2");
+		pause = Object_Find<PauseScreen>();
+		Assert.True(pause.levelsButton.interactable);
+		pause.PauseGame();
+		Host.Frame();
+		Assert.True(Host.Press("LevelsButton"));
+		Host.Frame();
+		Assert.Equal("LevelSelect", Scene);
+		Assert.Equal(1f, Time.timeScale);
+		Host.Frame();
+		Assert.False(Object_Find<PauseScreen>().levelsButton.interactable);
+		Object_Find<PauseScreen>().QuitToMainMenu();
+		Host.Frame();
+		Assert.Equal("MainMenu", Scene);
+	}
+
+	[Fact]
+	public void DaytimeSignsAndSpeech()
+	{
+		for (int saved = 0; saved < 3; saved++)
+		{
+			PlayerPrefs.SetInt("CurrentDaytime", saved);
+			for (int i = 0; i < 5; i++)
+			{
+				Level("Level4");
+				Assert.NotEqual(saved, manager.dayTime);
+			}
+		}
+		Level("Level0");
+		Assert.Equal(2, manager.dayTime);
+
+		PlayerPrefs.SetInt("Language", 2);
+		Level("Level5", () =>
+		{
+			var sprite = Scenes.Obj("House", typeof(SpriteDaytime), typeof(SpriteRenderer)).GetComponent<SpriteDaytime>();
+			sprite.mySprite = new[] { new Sprite { name = "Morning" }, new Sprite { name = "Day" }, new Sprite { name = "Night" } };
+			var sign = Scenes.Obj("Sign", typeof(SignText)).GetComponent<SignText>();
+			sign.theTextfield = Scenes.Label("SignLabel");
+			sign.textToDisplay = new[] { "Go", "Va", "Geh", "Gei" };
+			Scenes.Obj("Speech", new Vector3(1f, 0f, 0f), typeof(SpeechTextContent), typeof(BoxCollider2D)).GetComponent<SpeechTextContent>().textToDisplay = new[] { "Hi", "Salut", "Hallo", "Moien" };
+		});
+		Assert.Equal(new[] { "Morning", "Day", "Night" }[manager.dayTime], GameObject.Find("House").GetComponent<SpriteRenderer>().sprite.name);
+		Assert.Equal("Geh", GameObject.Find("SignLabel").GetComponent<Text>().text);
+		Touch(GameObject.Find("Speech"));
+		Assert.Equal("Hallo", manager.speechText.text);
+		Host.Frame();
+		Assert.Null(GameObject.Find("Speech"));
+		Run(2.7f);
+		Assert.Equal("Hallo", manager.speechText.text);
+		Run(0.2f);
+		Assert.Equal("", manager.speechText.text);
 	}
 }

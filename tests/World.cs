@@ -15,6 +15,7 @@ public abstract class World
 		PlayerPrefs.DeleteAll();
 		Time.timeScale = 1f;
 		Host.errors.Clear();
+		Scenes.Register();
 	}
 
 	/// <summary>A new object with the given components, optionally under a parent.</summary>
