@@ -240,11 +240,11 @@ public static class Scenes
 		map.smoothing = 5f;
 		map.tunnel = Obj("Tunnel");
 		map.pausePanel = UnityEngine.Object.FindObjectOfType<PauseScreen>().thePauseScreen;
-		map.theLevels = new Transform[4];
+		map.theLevels = new Transform[21];
 		for (int i = 0; i < map.theLevels.Length; i++)
 		{
 			var door = Obj("Level" + i, new Vector3(i * 3f, 0f, 0f), typeof(LevelDoor)).GetComponent<LevelDoor>();
-			door.isBossDoor = i == 3;
+			door.isBossDoor = i > 0 && i % 5 == 0;
 			door.doorBottom = Child(door.gameObject, "DoorBottom", Vector3.zero, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
 			door.doorBottomOpen = new Sprite { name = "DoorOpen" };
 			door.doorBottomClosed = new Sprite { name = "DoorClosed" };

@@ -48,6 +48,7 @@ public class BossTests : World
 		var bullet = Obj("PlayerBullet", 0f, typeof(BulletController), typeof(Rigidbody2D), typeof(BoxCollider2D));
 		bullet.tag = "Bullet";
 		bullet.GetComponent<BulletController>().damageToGive = 15;
+		bullet.GetComponent<BulletController>().particlesBlast = Scenes.Prefab("BulletBlast");
 		return bullet;
 	}
 
@@ -153,21 +154,20 @@ public class BossTests : World
 		Host.Frame();
 		Assert.Equal(5f, jean.GetComponent<Rigidbody2D>().velocity.x);
 
-		var bullet = Bullet();
-		Host.Contact(jean.gameObject, bullet);
+		Host.Contact(jean.gameObject, Bullet());
 		Assert.Equal(100, jean.myHealth);
 		var wall = Tagged("Wall", "Wall");
 		Host.Contact(jean.gameObject, wall);
 		Assert.True(jean.myAnimator.GetBool("Crash"));
 		Run(0.6f);
-		Host.Contact(jean.gameObject, bullet);
+		Host.Contact(jean.gameObject, Bullet());
 		Assert.Equal(85, jean.myHealth);
 		Assert.Equal("Empty", jean.heart10.sprite.name);
 		Run(3.5f);
 		Assert.Equal(1, Count("JeanBullet"));
 		Assert.Equal(5.5f, jean.moveSpeed, 3);
 		Assert.Equal(-1f, jean.transform.localScale.x);
-		Host.Contact(jean.gameObject, bullet);
+		Host.Contact(jean.gameObject, Bullet());
 		Assert.Equal(85, jean.myHealth);
 		for (int crash = 2; crash <= 3; crash++)
 		{
@@ -180,7 +180,7 @@ public class BossTests : World
 		jean.myHealth = 10;
 		Host.Contact(jean.gameObject, wall);
 		Run(0.6f);
-		Host.Contact(jean.gameObject, bullet);
+		Host.Contact(jean.gameObject, Bullet());
 		Assert.False(jean.isAlive);
 		DiesAndEndsTheLevel("Level5", "5");
 	}
@@ -262,15 +262,14 @@ public class BossTests : World
 		Assert.Equal(1f, Find<CameraController>().verticalOffset);
 
 		var left = kolles.leftGround;
-		var bullet = Bullet();
-		Host.Contact(kolles.gameObject, bullet);
+		Host.Contact(kolles.gameObject, Bullet());
 		Assert.Equal(96, kolles.myHealth);
 		Assert.True(left.changePosition);
 		Run(0.1f);
 		Assert.Equal(1, Count("Chip"));
 		var chip = GameObject.Find("Chip(Clone)");
 		Assert.True(chip.GetComponent<Rigidbody2D>().velocity.x < 0f && chip.GetComponent<Rigidbody2D>().velocity.y > 0f);
-		Host.Contact(kolles.gameObject, bullet);
+		Host.Contact(kolles.gameObject, Bullet());
 		Assert.Equal(92, kolles.myHealth);
 		Run(1f);
 		Assert.Equal(new Vector3(6f, 5f, 0f), left.transform.position);
@@ -289,7 +288,7 @@ public class BossTests : World
 
 		player.transform.position = new Vector3(0f, -2f, 0f);
 		kolles.myHealth = 4;
-		Host.Contact(kolles.gameObject, bullet);
+		Host.Contact(kolles.gameObject, Bullet());
 		Assert.False(kolles.isAlive);
 		Run(1f);
 		Assert.Equal(0f, left.transform.position.y, 3);
@@ -352,13 +351,12 @@ public class BossTests : World
 		Run(3f);
 		Assert.True(coach.reversing || coach.transform.position.x <= 4.5f);
 
-		var bullet = Bullet();
-		Host.Contact(chimney.gameObject, bullet);
+		Host.Contact(chimney.gameObject, Bullet());
 		Assert.Equal(90, coach.myHealth);
 		Assert.Equal(0f, chimney.GetComponent<SpriteRenderer>().color.g);
 		Assert.Equal(1, Count("ChimneyHit"));
 		coach.myHealth = 10;
-		Host.Contact(chimney.gameObject, bullet);
+		Host.Contact(chimney.gameObject, Bullet());
 		Host.Frame();
 		Assert.False(coach.isAlive);
 		DiesAndEndsTheLevel("Level15", "15");

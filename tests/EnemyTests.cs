@@ -94,6 +94,7 @@ public class EnemyTests : World
 		var bullet = Obj("Bullet", 2f, typeof(BulletController), typeof(Rigidbody2D), typeof(BoxCollider2D));
 		bullet.tag = "Bullet";
 		bullet.GetComponent<BulletController>().damageToGive = 1;
+		bullet.GetComponent<BulletController>().particlesBlast = Scenes.Prefab("BulletBlast");
 		var body = enemy.GetComponent<Rigidbody2D>();
 		Host.Contact(enemy.gameObject, bullet);
 		Assert.Equal(6, enemy.myHealth);
@@ -133,7 +134,7 @@ public class EnemyTests : World
 		spider.spiderToMoveRigidBody = spiderBody.GetComponent<Rigidbody2D>();
 		spider.partsHolder = Obj("SpiderParts", 5f);
 		spider.bodyParts = new[] { Scenes.Inactive(Obj("Leg", 5f)) };
-		spider.particleBlast = Scenes.Prefab("Blast");
+		spider.particleBlast = spider.coin = Scenes.Prefab("Blast");
 		spider.moveSpeed = 1f;
 		var turn = Obj("Turn", 5f, typeof(ChangeDirection), typeof(BoxCollider2D)).GetComponent<ChangeDirection>();
 		turn.myParent = spider;
@@ -157,7 +158,7 @@ public class EnemyTests : World
 		bat.batToMoveAnim = Scenes.Obj("BatAnim", typeof(Animator)).GetComponent<Animator>();
 		bat.batHolder = Obj("BatHolder", 8f);
 		bat.bodyParts = new[] { Scenes.Inactive(Obj("Wing", 8f)) };
-		bat.particleBlast = Scenes.Prefab("Blast");
+		bat.particleBlast = bat.coin = Scenes.Prefab("Blast");
 		bat.moveSpeed = 3f;
 		bat.wakeUpDistance = 6f;
 		Run(0.2f);
@@ -265,7 +266,7 @@ public class EnemyTests : World
 		witch.witchAnim = ghost.ghostAnim;
 		witch.partsHolder = Obj("WitchHolder", -6f);
 		witch.bodyParts = new[] { Scenes.Inactive(Obj("Broom", -6f)) };
-		witch.particleBlast = Scenes.Prefab("Blast");
+		witch.particleBlast = witch.coin = Scenes.Prefab("Blast");
 		Run(0.1f);
 		Assert.True(witch.witchLaughSound.isPlaying);
 		Assert.Equal(1, Count("WitchBullet"));

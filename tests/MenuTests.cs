@@ -152,10 +152,10 @@ public class MenuTests : World
 	{
 		PlayerPrefs.SetInt("Level2SigiBonus", 1);
 		PlayerPrefs.SetInt("Level0SigiBonus", 1);
-		Map(0, 3);
-		string[] sprites = new string[4];
-		for (int i = 0; i < 4; i++) sprites[i] = GameObject.Find("Level" + i).GetComponent<LevelDoor>().doorBottom.sprite.name;
-		Assert.Equal(new[] { "DoorClosed", "DoorOpen", "DoorOpen", "BossDoorOpen" }, sprites);
+		Map(0, 5);
+		string[] sprites = new string[7];
+		for (int i = 0; i < 7; i++) sprites[i] = GameObject.Find("Level" + i).GetComponent<LevelDoor>().doorBottom.sprite.name;
+		Assert.Equal(new[] { "DoorClosed", "DoorOpen", "DoorOpen", "DoorOpen", "DoorOpen", "BossDoorOpen", "DoorClosed" }, sprites);
 		var speech = Object.FindObjectOfType<LevelManager>().speechText;
 		Assert.Equal("Level 0", speech.text);
 		Object.FindObjectOfType<LevelSelectController>().transform.position = new Vector3(6.2f, 0f, 0f);
@@ -167,9 +167,6 @@ public class MenuTests : World
 		Host.Scene("LevelSelect", () =>
 		{
 			Scenes.LevelSelect();
-			var map = Object.FindObjectOfType<LevelSelectController>();
-			map.theLevels = new Transform[16];
-			for (int i = 0; i < 16; i++) map.theLevels[i] = Scenes.Obj("Node" + i, new Vector3(i, 0f, 0f)).transform;
 			Scenes.Obj("SigiHolder");
 			Scenes.Obj("BonusLevelEnter");
 			Scenes.Obj("BackgroundPlanes");

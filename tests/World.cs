@@ -8,7 +8,7 @@ using Xunit;
 /// Base of every test: a fresh save and time scale, and small helpers that do the engine's part
 /// (make objects, load a scene built by a lambda, run frames).
 /// </summary>
-public abstract class World
+public abstract class World : IDisposable
 {
 	protected World()
 	{
@@ -16,6 +16,12 @@ public abstract class World
 		Time.timeScale = 1f;
 		Host.errors.Clear();
 		Scenes.Register();
+	}
+
+	/// <summary>No script threw while the test ran (the engine would only have logged it).</summary>
+	public void Dispose()
+	{
+		Assert.Empty(Host.errors);
 	}
 
 	/// <summary>A new object with the given components, optionally under a parent.</summary>
