@@ -1,0 +1,40 @@
+using UnityEngine;
+using Xunit;
+
+public class DeviceTests : World
+{
+	[Fact]
+	public void AndroidTvCheckStoresWhatTheDeviceReports()
+	{
+		Load("Boot", () => Make("AndroidTV", typeof(AndroidTVController)));
+		Host.Frame();
+		Assert.True(PlayerPrefs.HasKey("AndroidTV"));
+		Assert.Equal(0, PlayerPrefs.GetInt("AndroidTV"));
+		AndroidJavaObject.currentModeType = 4;
+		try
+		{
+			Host.Load("Boot");
+			Host.Frame();
+			Assert.Equal(1, PlayerPrefs.GetInt("AndroidTV"));
+		}
+		finally { AndroidJavaObject.currentModeType = 1; }
+	}
+
+	[Fact]
+	public void WebcamReflectionPlaysOnTheTubeAndFiltersNeedTheirShader()
+	{
+		Load("Boot", () =>
+		{
+			var camera = Make("Main Camera", typeof(Camera), typeof(OLDTVTube), typeof(CameraReflex));
+			camera.GetComponent<OLDTVTube>().shader = new Shader();
+			Make("Broken Camera", typeof(Camera), typeof(OLDTVTube));
+		});
+		Host.Frame();
+		var tube = GameObject.Find("Main Camera").GetComponent<OLDTVTube>();
+		var webcam = Assert.IsType<WebCamTexture>(tube.reflex);
+		Assert.True(webcam.isPlaying);
+		Assert.Equal("Front Camera", webcam.deviceName);
+		Assert.True(tube.enabled);
+		Assert.False(GameObject.Find("Broken Camera").GetComponent<OLDTVTube>().enabled);
+	}
+}
