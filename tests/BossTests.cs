@@ -23,25 +23,7 @@ public class BossTests : World
 		manager = UnityEngine.Object.FindObjectOfType<LevelManager>();
 	}
 
-	static GameObject Obj(string name, float x, params Type[] components) { return Scenes.Obj(name, new Vector3(x, 0f, 0f), components); }
-
-	static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
-
 	static string[] Lines(string line) { return new[] { line + " en", line + " fr", line + " de", line + " lu" }; }
-
-	static int Count(string name)
-	{
-		int n = 0;
-		foreach (var go in UnityEngine.Object.FindObjectsOfType<GameObject>()) if (go.name == name + "(Clone)") n++;
-		return n;
-	}
-
-	static GameObject Tagged(string name, string tag)
-	{
-		var go = Obj(name, 0f, typeof(BoxCollider2D));
-		go.tag = tag;
-		return go;
-	}
 
 	static GameObject Bullet()
 	{

@@ -6,7 +6,7 @@ public class DeviceTests : World
 	[Fact]
 	public void AndroidTvCheckStoresWhatTheDeviceReports()
 	{
-		Load("Boot", () => Make("AndroidTV", typeof(AndroidTVController)));
+		Load("Boot", () => Scenes.Obj("AndroidTV", typeof(AndroidTVController)));
 		Host.Frame();
 		Assert.True(PlayerPrefs.HasKey("AndroidTV"));
 		Assert.Equal(0, PlayerPrefs.GetInt("AndroidTV"));
@@ -25,9 +25,9 @@ public class DeviceTests : World
 	{
 		Load("Boot", () =>
 		{
-			var camera = Make("Main Camera", typeof(Camera), typeof(OLDTVTube), typeof(CameraReflex));
+			var camera = Scenes.Obj("Main Camera", typeof(Camera), typeof(OLDTVTube), typeof(CameraReflex));
 			camera.GetComponent<OLDTVTube>().shader = new Shader();
-			Make("Broken Camera", typeof(Camera), typeof(OLDTVTube));
+			Scenes.Obj("Broken Camera", typeof(Camera), typeof(OLDTVTube));
 		});
 		Host.Frame();
 		var tube = GameObject.Find("Main Camera").GetComponent<OLDTVTube>();

@@ -14,24 +14,6 @@ public class EnemyTests : World
 		player = UnityEngine.Object.FindObjectOfType<PlayerController>();
 	}
 
-	static GameObject Obj(string name, float x, params Type[] components) { return Scenes.Obj(name, new Vector3(x, 0f, 0f), components); }
-
-	static GameObject Tagged(string name, string tag, float x = 0f)
-	{
-		var go = Obj(name, x, typeof(BoxCollider2D));
-		go.tag = tag;
-		return go;
-	}
-
-	static int Count(string name)
-	{
-		int n = 0;
-		foreach (var go in UnityEngine.Object.FindObjectsOfType<GameObject>()) if (go.name == name + "(Clone)") n++;
-		return n;
-	}
-
-	static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
-
 	/// <summary>A moving body, its holder and two inactive body parts, as the walking enemies have.</summary>
 	static GameObject[] Body(string name, float x)
 	{

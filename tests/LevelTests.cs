@@ -22,8 +22,6 @@ public class LevelTests : World
 		player = UnityEngine.Object.FindObjectOfType<PlayerController>();
 	}
 
-	static GameObject Obj(string name, float x, params Type[] components) { return Scenes.Obj(name, new Vector3(x, 0f, 0f), components); }
-
 	static void Touch(GameObject other) { Host.Contact(player.gameObject, other); }
 
 	[Fact]
@@ -251,21 +249,19 @@ public class LevelTests : World
 		Host.Frame();
 		Assert.True(GameObject.Find("CaveBackground").activeSelf);
 		Assert.Null(GameObject.Find("Sky"));
-		Object_Find<LevelManager>().addBonusLife = 2;
-		Host.Contact(Object_Find<PlayerController>().gameObject, GameObject.Find("BonusLevelExit"));
+		Find<LevelManager>().addBonusLife = 2;
+		Host.Contact(Find<PlayerController>().gameObject, GameObject.Find("BonusLevelExit"));
 		Assert.Equal(1, PlayerPrefs.GetInt("FromBonusLevel"));
 		Assert.Equal(2, PlayerPrefs.GetInt("BonusCount"));
 		Run(1.1f);
 		Assert.Equal("Level3", Scene);
 		Host.Frame();
-		manager = Object_Find<LevelManager>();
-		Assert.Equal(30f, Object_Find<PlayerController>().transform.position.x);
+		manager = Find<LevelManager>();
+		Assert.Equal(30f, Find<PlayerController>().transform.position.x);
 		Assert.Equal(daytime, manager.dayTime);
 		Assert.Null(GameObject.Find("BonusLevelEnter"));
 		Assert.Equal(0, PlayerPrefs.GetInt("FromBonusLevel"));
 	}
-
-	static T Object_Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
 
 	[Fact]
 	public void LevelEndSavesUnlocksAndLoadsTheMap()
@@ -276,7 +272,7 @@ public class LevelTests : World
 		Assert.False(player.canMove);
 		Run(0.7f);
 		Assert.True(player.myAnimator.GetBool("Dance"));
-		Assert.True(Object_Find<MusicController>().stingerMusic.isPlaying);
+		Assert.True(Find<MusicController>().stingerMusic.isPlaying);
 		Run(1f);
 		Assert.True(player.myAnimator.GetBool("Fart"));
 		Run(0.6f);
@@ -297,7 +293,7 @@ public class LevelTests : World
 	{
 		PlayerPrefs.SetInt("Language", 1);
 		Level("Level0", Scenes.Level0);
-		var pause = Object_Find<PauseScreen>();
+		var pause = Find<PauseScreen>();
 		Assert.False(pause.levelsButton.interactable);
 		Assert.Equal("Niveaux *", pause.levelsButton.GetComponentInChildren<Text>().text);
 		Assert.Equal("Continuer", pause.continueButton.GetComponentInChildren<Text>().text);
@@ -310,7 +306,7 @@ public class LevelTests : World
 		Assert.Equal(1f, Time.timeScale);
 		Host.Frame();
 		Assert.Equal(0f, Time.timeScale);
-		Assert.Equal("ResumeButton", Object_Find<UnityEngine.EventSystems.EventSystem>().currentSelectedGameObject.name);
+		Assert.Equal("ResumeButton", Find<UnityEngine.EventSystems.EventSystem>().currentSelectedGameObject.name);
 		Host.Key("Escape", true);
 		Host.Frame();
 		Host.Key("Escape", false);
@@ -319,7 +315,7 @@ public class LevelTests : World
 
 		PlayerPrefs.SetInt("Level0Done", 1);
 		Level("Level2");
-		pause = Object_Find<PauseScreen>();
+		pause = Find<PauseScreen>();
 		Assert.True(pause.levelsButton.interactable);
 		pause.PauseGame();
 		Host.Frame();
@@ -328,8 +324,8 @@ public class LevelTests : World
 		Assert.Equal("LevelSelect", Scene);
 		Assert.Equal(1f, Time.timeScale);
 		Host.Frame();
-		Assert.False(Object_Find<PauseScreen>().levelsButton.interactable);
-		Object_Find<PauseScreen>().QuitToMainMenu();
+		Assert.False(Find<PauseScreen>().levelsButton.interactable);
+		Find<PauseScreen>().QuitToMainMenu();
 		Host.Frame();
 		Assert.Equal("MainMenu", Scene);
 	}

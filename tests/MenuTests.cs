@@ -4,22 +4,12 @@ using Xunit;
 
 public class MenuTests : World
 {
-	static LanguageController languages;
-
-	static void LanguageSelect()
-	{
-		var go = Make("LanguageController", typeof(LanguageController), typeof(AudioSource));
-		languages = go.GetComponent<LanguageController>();
-		languages.blackPanel = Make("BlackPanel", typeof(Animator));
-		languages.blackPanel.SetActive(false);
-		languages.blackPanelFade = languages.blackPanel.GetComponent<Animator>();
-	}
-
 	[Fact]
 	public void LanguageChoiceSavesFadesAndLoadsMainMenu()
 	{
-		Load("LanguageSelect", LanguageSelect);
+		Host.Load("LanguageSelect");
 		Host.Frame();
+		var languages = Find<LanguageController>();
 		languages.SetGerman();
 		Assert.Equal(2, PlayerPrefs.GetInt("Language"));
 		Assert.True(languages.blackPanel.activeSelf);
@@ -35,11 +25,11 @@ public class MenuTests : World
 	{
 		PlayerPrefs.SetInt("Language", 1);
 		PlayerPrefs.SetInt("FromMainMenu", 1);
-		Load("LanguageSelect", LanguageSelect);
+		Host.Load("LanguageSelect");
 		Host.Frame();
 		Assert.Equal("LanguageSelect", Scene);
 		PlayerPrefs.SetInt("FromMainMenu", 0);
-		Load("LanguageSelect", LanguageSelect);
+		Host.Load("LanguageSelect");
 		Host.Frame();
 		Assert.Equal("MainMenu", Scene);
 	}
@@ -183,14 +173,14 @@ public class MenuTests : World
 	[Fact]
 	public void SaveWipes()
 	{
-		Load("Credits", () => Make("Wipe", typeof(PlayerPrefsDelete), typeof(DeleteAllKeys), typeof(BoxCollider2D)));
+		Load("Credits", () => Scenes.Obj("Wipe", typeof(PlayerPrefsDelete), typeof(DeleteAllKeys), typeof(BoxCollider2D)));
 		Host.Frame();
 		var wipe = GameObject.Find("Wipe");
 		PlayerPrefs.SetInt("Coins", 3);
-		var other = Make("Rock", typeof(BoxCollider2D));
+		var other = Scenes.Obj("Rock", typeof(BoxCollider2D));
 		Host.Contact(wipe, other, "OnCollisionEnter2D");
 		Assert.True(PlayerPrefs.HasKey("Coins"));
-		var player = Make("Player", typeof(BoxCollider2D));
+		var player = Scenes.Obj("Player", typeof(BoxCollider2D));
 		player.tag = "Player";
 		Host.Contact(wipe, player, "OnCollisionEnter2D");
 		Assert.False(PlayerPrefs.HasKey("Coins"));

@@ -86,7 +86,7 @@ public class PlayerTests : World
 		Run(1f);
 		Assert.Equal(4f, camera.transform.position.x, 1);
 
-		var layer = Make("Hills", new Vector3(0f, 0f, -10f));
+		var layer = Scenes.Obj("Hills", new Vector3(0f, 0f, -10f));
 		var parallax = camera.gameObject.AddComponent<ParallaxController>();
 		parallax.backgrounds = new[] { layer.transform };
 		parallax.smoothing = 20f;

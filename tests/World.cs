@@ -24,16 +24,24 @@ public abstract class World : IDisposable
 		Assert.Empty(Host.errors);
 	}
 
-	/// <summary>A new object with the given components, optionally under a parent.</summary>
-	protected static GameObject Make(string name, Vector3 position, params Type[] components)
+	protected static GameObject Obj(string name, float x, params Type[] components) { return Scenes.Obj(name, new Vector3(x, 0f, 0f), components); }
+
+	protected static GameObject Tagged(string name, string tag, float x = 0f)
 	{
-		var go = new GameObject(name);
-		go.transform.position = position;
-		foreach (var type in components) typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type).Invoke(go, null);
+		var go = Obj(name, x, typeof(BoxCollider2D));
+		go.tag = tag;
 		return go;
 	}
 
-	protected static GameObject Make(string name, params Type[] components) { return Make(name, Vector3.zero, components); }
+	protected static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
+
+	/// <summary>How many copies of the prefab of that name are in the scene.</summary>
+	protected static int Count(string name)
+	{
+		int n = 0;
+		foreach (var go in UnityEngine.Object.FindObjectsOfType<GameObject>()) if (go.name == name + "(Clone)") n++;
+		return n;
+	}
 
 	protected static void Load(string scene, Action build)
 	{
