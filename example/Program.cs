@@ -30,6 +30,7 @@ public static class Program
 			{
 				if (!Host.Press(words[1]) && !Host.Press(words[1] + "Button")) Console.WriteLine("no button " + words[1]);
 				Host.Frame();
+				Host.Frame();
 			}
 			else if (words[0] == "touch" && words.Length == 3)
 			{

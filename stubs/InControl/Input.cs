@@ -65,8 +65,7 @@ namespace InControl
 		readonly PlayerActionSet owner;
 		bool cleared;
 
-		public string Name { get; }
-		internal PlayerAction(string name, PlayerActionSet owner) { Name = name; this.owner = owner; }
+		internal PlayerAction(string name, PlayerActionSet owner) { this.owner = owner; }
 
 		public void AddDefaultBinding(Key key) { bindings.Add(new KeyBindingSource(key)); }
 		public void AddDefaultBinding(InputControlType control) { bindings.Add(new DeviceBindingSource(control)); }
@@ -93,11 +92,10 @@ namespace InControl
 		public void ClearInputState() { cleared = Read(false); }
 	}
 
+	/// <summary>Left and right as one axis; the scripts only create it.</summary>
 	public class PlayerOneAxisAction
 	{
-		public PlayerAction Negative { get; }
-		public PlayerAction Positive { get; }
-		internal PlayerOneAxisAction(PlayerAction negative, PlayerAction positive) { Negative = negative; Positive = positive; }
+		internal PlayerOneAxisAction(PlayerAction negative, PlayerAction positive) { }
 	}
 
 	public abstract class PlayerActionSet
