@@ -28,6 +28,12 @@ public class PlayerTests : World
 		Host.Key("RightArrow", false);
 		Hold("LeftArrow", 2);
 		Assert.Equal(-player.moveSpeed, player.myRigidBody.velocity.x);
+		InControl.InputDevice.Active.SetControl(InControl.InputControlType.DPadRight, true);
+		Host.Frame();
+		InControl.InputDevice.Active.SetControl(InControl.InputControlType.DPadRight, false);
+		Assert.Equal(player.moveSpeed, player.myRigidBody.velocity.x);
+		Hold("LeftArrow", 2);
+		Assert.Equal(-player.moveSpeed, player.myRigidBody.velocity.x);
 		Assert.Equal(-1f, player.transform.localScale.x);
 
 		Hold("Space", 1);

@@ -95,7 +95,6 @@ namespace UnityEngine
 		/// <summary>A trigger stays set: there is no state machine here to consume it.</summary>
 		public void SetTrigger(string id) { parameters[id] = true; }
 		public bool GetBool(string id) { object v; return parameters.TryGetValue(id, out v) && v is bool b && b; }
-		public float GetFloat(string id) { object v; return parameters.TryGetValue(id, out v) && v is float f ? f : 0f; }
 	}
 
 	public class AudioSource : Behaviour
@@ -131,6 +130,7 @@ namespace UnityEngine
 		public MainModule main { get { return new MainModule(this); } }
 		public EmissionModule emission { get { return new EmissionModule(this); } }
 		public float startSpeed = 5f;
+		/// <summary>The bursts the emission module was last given.</summary>
 		public Burst[] bursts = new Burst[0];
 
 		public struct MinMaxCurve

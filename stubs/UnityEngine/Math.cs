@@ -68,7 +68,7 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public static float Abs(float f) { return System.Math.Abs(f); }
-		public static float Clamp01(float t) { return t < 0f ? 0f : (t > 1f ? 1f : t); }
+		internal static float Clamp01(float t) { return t < 0f ? 0f : (t > 1f ? 1f : t); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 		public static int RoundToInt(float f) { return (int)System.Math.Round(f, System.MidpointRounding.ToEven); }
 	}
