@@ -69,6 +69,13 @@ public class BossTests : World
 		if (respawn != null) respawn.SetValue(cutscene, Scenes.Obj("BossRespawn", new Vector3(-3f, 0f, 0f)).transform);
 	}
 
+	/// <summary>Touches the cutscene and waits out its ad and three lines (11 s).</summary>
+	static void SitThroughCutScene(string name)
+	{
+		Host.Contact(GameObject.Find(name), player.gameObject);
+		Run(11.1f);
+	}
+
 	/// <summary>Runs the boss's death sequence and the level end to the map.</summary>
 	static void DiesAndEndsTheLevel(string scene, string levelNumber)
 	{
@@ -184,15 +191,13 @@ public class BossTests : World
 
 		Advertisement.nextResult = ShowResult.Skipped;
 		Level("Level10", () => Kolles());
-		Host.Contact(GameObject.Find("KollesCutScene"), player.gameObject);
-		Run(11.1f);
+		SitThroughCutScene("KollesCutScene");
 		Assert.True(Find<KollesController>().isAlive);
 		Assert.True(Find<CameraController>().leaveSpaceOnRight);
 
 		Advertisement.ready = false;
 		Level("Level15", () => FireCoach());
-		Host.Contact(GameObject.Find("FireCoachCutScene"), player.gameObject);
-		Run(11.1f);
+		SitThroughCutScene("FireCoachCutScene");
 		Assert.True(Find<FireCoachController>().isAlive && Find<FireCoachController>().reversing);
 		Assert.Equal(Find<CameraController>().initialFollowAhead, Find<CameraController>().followAhead);
 	}
@@ -234,8 +239,7 @@ public class BossTests : World
 	{
 		Level("Level10", () => Kolles());
 		var kolles = Find<KollesController>();
-		Host.Contact(GameObject.Find("KollesCutScene"), player.gameObject);
-		Run(11.1f);
+		SitThroughCutScene("KollesCutScene");
 		Assert.True(kolles.isAlive);
 		Assert.Equal("BossUI", GameObject.Find("BossUI").name);
 		player.transform.position = new Vector3(0f, -2f, 0f);
@@ -312,8 +316,7 @@ public class BossTests : World
 		Level("Level15", () => FireCoach());
 		var coach = Find<FireCoachController>();
 		var chimney = Find<ChimneyController>();
-		Host.Contact(GameObject.Find("FireCoachCutScene"), player.gameObject);
-		Run(11.1f);
+		SitThroughCutScene("FireCoachCutScene");
 		Assert.True(coach.reversing);
 		Host.Frame();
 		Assert.Equal(2f, coach.GetComponent<Rigidbody2D>().velocity.x);

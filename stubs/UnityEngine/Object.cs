@@ -51,7 +51,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public override string name { get; set; }
 
-		public GameObject() : this("GameObject") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -114,8 +113,8 @@ namespace UnityEngine
 	{
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
-		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
+		public string tag { get { return gameObject.tag; } }
+		public override string name { get { return gameObject.name; } }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
 	}
