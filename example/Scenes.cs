@@ -203,12 +203,13 @@ public static class Scenes
 
 		Obj("KillPlane", new Vector3(0f, -10f, 0f), typeof(BoxCollider2D)).tag = "KillPlane";
 
-		var zombie = Obj("Zombie", new Vector3(14f, 0f, 0f), typeof(EnemyBasic), typeof(EnemyHealthController), typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(BoxCollider2D));
+		var zombie = Obj("Zombie", new Vector3(14f, 0f, 0f), typeof(EnemyBasic), typeof(EnemyHealthController), typeof(HurtPlayer), typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(BoxCollider2D));
 		zombie.tag = "Enemy";
 		var walker = zombie.GetComponent<EnemyBasic>();
 		walker.moveSpeed = 1f;
 		walker.leftPoint = Obj("ZombieLeft", new Vector3(12f, 0f, 0f)).transform;
 		walker.rightPoint = Obj("ZombieRight", new Vector3(16f, 0f, 0f)).transform;
+		zombie.GetComponent<HurtPlayer>().damageToGive = 1;
 		var health = zombie.GetComponent<EnemyHealthController>();
 		health.myHealth = 2;
 		health.knockBackForce = 2f;

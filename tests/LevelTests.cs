@@ -14,6 +14,12 @@ public class LevelTests : World
 		Enter(name);
 	}
 
+	static void Level0()
+	{
+		Host.Scene("Level0", Scenes.Level0);
+		Enter("Level0");
+	}
+
 	static void Enter(string name)
 	{
 		Host.Load(name);
@@ -27,8 +33,11 @@ public class LevelTests : World
 	[Fact]
 	public void HurtRespawnAndGameOver()
 	{
-		Level("Level0", Scenes.Level0);
-		manager.HurtPlayer(1);
+		Level0();
+		var zombie = GameObject.Find("Zombie");
+		Host.Contact(zombie, GameObject.Find("Ground"));
+		Assert.Equal(3, manager.currentHealth);
+		Touch(zombie);
 		Assert.Equal(2, manager.currentHealth);
 		Assert.Equal(new[] { manager.heartFull, manager.heartFull, manager.heartEmpty }, new[] { manager.heart1.sprite, manager.heart2.sprite, manager.heart3.sprite });
 		Assert.Equal(player.knockBackForce, player.myRigidBody.velocity.y);
@@ -77,7 +86,7 @@ public class LevelTests : World
 	[Fact]
 	public void CoinsAndPickUps()
 	{
-		Level("Level0", Scenes.Level0);
+		Level0();
 		Touch(GameObject.Find("Coin"));
 		Assert.True(manager.coinSound.isPlaying);
 		Assert.Equal(0, manager.coinCount);
@@ -266,7 +275,7 @@ public class LevelTests : World
 	[Fact]
 	public void LevelEndSavesUnlocksAndLoadsTheMap()
 	{
-		Level("Level0", Scenes.Level0);
+		Level0();
 		manager.coinCount = 12;
 		Touch(GameObject.Find("LevelEnd"));
 		Assert.False(player.canMove);
@@ -292,7 +301,7 @@ public class LevelTests : World
 	public void PauseStopsTimeAndLeavesTheLevel()
 	{
 		PlayerPrefs.SetInt("Language", 1);
-		Level("Level0", Scenes.Level0);
+		Level0();
 		var pause = Find<PauseScreen>();
 		Assert.False(pause.levelsButton.interactable);
 		Assert.Equal("Niveaux *", pause.levelsButton.GetComponentInChildren<Text>().text);
