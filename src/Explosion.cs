@@ -36,9 +36,9 @@ public class Explosion : MonoBehaviour {
 
 		counter -= Time.deltaTime;
 
-		// From 0.9 down to 0.2 the frames advance; between 0.2 and zero the last frame stays, and
+		// From 1 down to 0.2 the frames advance; between 0.2 and zero the last frame stays, and
 		// below zero the object is removed.
-		if (counter > 0.8f && counter < 0.9f) {
+		if (counter > 0.8f && counter < 1f) {
 			theSpriteRenderer.sprite = sprite1;
 		} else if (counter > 0.7f) {
 			theSpriteRenderer.sprite = sprite2;

@@ -510,6 +510,8 @@ public class EnemyTests : World
 		dead.burstForceY = 8f;
 		dead.rotationForce = 90f;
 		var scaled = Obj("Scaled", 0f, typeof(ScaleEffect)).GetComponent<ScaleEffect>();
+		Host.Frame();
+		Assert.Equal("1", explosion.GetComponent<SpriteRenderer>().sprite.name);
 		Run(0.15f);
 		Assert.Equal("1", explosion.GetComponent<SpriteRenderer>().sprite.name);
 		Assert.InRange(anim.speed, 0.9f, 1.1f);
