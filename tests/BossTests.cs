@@ -128,6 +128,7 @@ public class BossTests : World
 		Assert.Equal(new Vector3(-3f, 0f, 0f), player.respawnPosition);
 		Assert.Equal(4f, Find<CameraController>().followAhead);
 		Run(2.1f);
+		Assert.True(Find<MusicController>().levelMusic[manager.dayTime].isPlaying);
 		Assert.Equal("first fr", manager.speechText.text);
 		Run(3f);
 		Assert.Equal("second fr", manager.speechText.text);

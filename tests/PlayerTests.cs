@@ -49,7 +49,9 @@ public class PlayerTests : World
 
 		player.transform.position = Vector3.zero;
 		Host.Frame();
-		Hold("LeftControl", 10);
+		Hold("LeftControl", 1);
+		Assert.True(Object.FindObjectOfType<BulletController>().transform.position.x < player.transform.position.x);
+		Hold("LeftControl", 9);
 		Assert.Single(Object.FindObjectsOfType<BulletController>());
 		Run(0.3f);
 		player.activeWeapon = 2;

@@ -1,5 +1,6 @@
 // Stand-in for Unity's ad service (UnityEngine.Advertisements). No ad is shown: an ad is ready,
-// and Show reports the result a test set (Finished by default) through the callback.
+// and when the frame ends, after Show has returned, the callback gets the result a test set
+// (Finished by default).
 using System;
 
 namespace UnityEngine.Advertisements
@@ -18,7 +19,11 @@ namespace UnityEngine.Advertisements
 		public static bool IsReady() { return ready; }
 		public static void Show(string placementId, ShowOptions options)
 		{
-			if (options != null && options.resultCallback != null) options.resultCallback(nextResult);
+			if (options == null || options.resultCallback == null) return;
+			ShowResult result = nextResult;
+			Action closed = null;
+			closed = () => { Host.frameEnded -= closed; options.resultCallback(result); };
+			Host.frameEnded += closed;
 		}
 	}
 }

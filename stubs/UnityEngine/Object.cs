@@ -138,7 +138,28 @@ namespace UnityEngine
 		Transform parentTransform;
 		internal readonly List<Transform> children = new List<Transform>();
 		public Quaternion rotation = Quaternion.identity;
-		public Vector3 localScale = new Vector3(1f, 1f, 1f);
+		Vector3 scale = new Vector3(1f, 1f, 1f);
+
+		/// <summary>A child's offset from this transform scales with it: a flip mirrors the children.</summary>
+		public Vector3 localScale
+		{
+			get { return scale; }
+			set
+			{
+				Scale(this, new Vector3(value.x / scale.x, value.y / scale.y, value.z / scale.z));
+				scale = value;
+			}
+		}
+
+		void Scale(Transform parent, Vector3 ratio)
+		{
+			foreach (var child in parent.children)
+			{
+				Vector3 offset = child.worldPosition - worldPosition;
+				child.worldPosition = worldPosition + new Vector3(offset.x * ratio.x, offset.y * ratio.y, offset.z * ratio.z);
+				Scale(child, ratio);
+			}
+		}
 
 		public Vector3 position
 		{
