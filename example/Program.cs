@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -11,12 +12,15 @@ using UnityEngine.SceneManagement;
 ///   press NAME press the UI button of that name
 ///   touch A B  deliver a contact between the objects named A and B
 /// After each line it prints the scene, the player's position, health, lives, coins and speech.
+/// Each frame it also does the part of the engine's physics that its scenes need: gravity, and
+/// landing on the top of the Ground layer.
 /// </summary>
 public static class Program
 {
 	public static void Main()
 	{
 		Scenes.Register();
+		Host.frameEnded += Physics;
 		Host.Load("LanguageSelect");
 		Host.Frame();
 		Report("start");
@@ -28,7 +32,12 @@ public static class Program
 			int frames;
 			if (words[0] == "press" && words.Length == 2)
 			{
-				if (!Host.Press(words[1]) && !Host.Press(words[1] + "Button")) Console.WriteLine("no button " + words[1]);
+				if (!Host.Press(words[1]) && !Host.Press(words[1] + "Button"))
+				{
+					var found = GameObject.Find(words[1]) ?? GameObject.Find(words[1] + "Button");
+					bool button = found != null && found.GetComponent<UnityEngine.UI.Button>() != null;
+					Console.WriteLine(button ? words[1] + " can't be pressed" : "no button " + words[1]);
+				}
 				Host.Frame();
 				Host.Frame();
 			}
@@ -53,6 +62,37 @@ public static class Program
 			}
 			Report(line);
 		}
+	}
+
+	static HashSet<Rigidbody2D> resting = new HashSet<Rigidbody2D>();
+
+	/// <summary>Every dynamic body falls with Unity's gravity; one that comes down onto the top of
+	/// a Ground collider rests there and gets that contact's OnCollisionEnter2D when it lands.</summary>
+	static void Physics()
+	{
+		int ground = LayerMask.NameToLayer("Ground");
+		var landed = new HashSet<Rigidbody2D>();
+		foreach (var body in UnityEngine.Object.FindObjectsOfType<Rigidbody2D>())
+		{
+			if (body.isKinematic || body.gravityScale <= 0f) continue;
+			body.velocity = new Vector2(body.velocity.x, body.velocity.y - 9.81f * body.gravityScale * Time.deltaTime);
+			var box = body.GetComponent<BoxCollider2D>();
+			if (box == null || body.velocity.y > 0f) continue;
+			Vector3 at = body.transform.position;
+			foreach (var floor in UnityEngine.Object.FindObjectsOfType<BoxCollider2D>())
+			{
+				Vector3 top = floor.transform.position + new Vector3(0f, floor.size.y / 2f, 0f);
+				float bottom = at.y - box.size.y / 2f;
+				if (floor.gameObject.layer != ground || !floor.enabled || floor.gameObject == body.gameObject
+					|| Math.Abs(at.x - top.x) >= (box.size.x + floor.size.x) / 2f || bottom > top.y || bottom <= top.y - floor.size.y) continue;
+				body.transform.position = new Vector3(at.x, top.y + box.size.y / 2f, at.z);
+				body.velocity = new Vector2(body.velocity.x, 0f);
+				landed.Add(body);
+				if (!resting.Contains(body)) Host.Contact(body.gameObject, floor.gameObject, "OnCollisionEnter2D");
+				break;
+			}
+		}
+		resting = landed;
 	}
 
 	static void Report(string line)

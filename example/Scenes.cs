@@ -116,6 +116,7 @@ public static class Scenes
 		hero.pickUpWeaponSound = Sound("WeaponSound");
 		var bullet = Prefab("Bullet", typeof(BulletController), typeof(Rigidbody2D), typeof(BoxCollider2D));
 		bullet.tag = "Bullet";
+		bullet.GetComponent<Rigidbody2D>().gravityScale = 0f;
 		bullet.GetComponent<BulletController>().bulletSpeed = 15f;
 		bullet.GetComponent<BulletController>().sprayRange = 1f;
 		bullet.GetComponent<BulletController>().damageToGive = 1;
