@@ -67,6 +67,10 @@ public class BossCutScene : MonoBehaviour {
                 }
 
             }
+            else
+            {
+                StartCoroutine(TurnOffCutscene());
+            }
             
         }
     }

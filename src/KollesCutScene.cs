@@ -49,14 +49,15 @@ public class KollesCutScene : MonoBehaviour {
 			thePlayer.canMove = false;
 			thePlayer.myRigidBody.velocity = Vector3.zero;
 
-			// If no ad is ready, the player stays frozen with canMove false and the fight never
-			// starts.
+			// If no ad is ready, the cutscene runs at once.
 			if (Advertisement.IsReady ()) {
 				Advertisement.Show ("rewardedVideo", new ShowOptions(){resultCallback = HandleAdResult});
 				if (theMusicController != null) {
 					theMusicController.PauseLevelMusic();
 				}
-			} 
+			} else {
+				StartCoroutine (TurnOffCutscene ());
+			}
 		}
 
 	}

@@ -197,6 +197,12 @@ public class BossTests : World
 		Assert.True(Find<CameraController>().leaveSpaceOnRight);
 
 		Advertisement.ready = false;
+		Level("Level5", () => Jean());
+		SitThroughCutScene("BossCutScene");
+		Assert.True(Find<JeanController>().isAlive && player.canMove);
+		Level("Level10", () => Kolles());
+		SitThroughCutScene("KollesCutScene");
+		Assert.True(Find<KollesController>().isAlive && player.canMove);
 		Level("Level15", () => FireCoach());
 		SitThroughCutScene("FireCoachCutScene");
 		Assert.True(Find<FireCoachController>().isAlive && Find<FireCoachController>().reversing);
