@@ -3,6 +3,7 @@ using UnityEngine;
 public class CameraReflex: MonoBehaviour
 {
 	private OLDTVTube _oldtvtube;
+	private WebCamTexture wc;
 	
 	
 	void Start()
@@ -11,7 +12,8 @@ public class CameraReflex: MonoBehaviour
 		_oldtvtube = GetComponent<OLDTVTube>();
 
 		
-		// Get the first front-facing camera
+		// Get the first front-facing camera; with no webcam the tube gets no reflex
+		if (WebCamTexture.devices.Length == 0) return;
 		string cameraName = WebCamTexture.devices[0].name; 
 		foreach (WebCamDevice device in WebCamTexture.devices)
 		{
@@ -25,7 +27,7 @@ public class CameraReflex: MonoBehaviour
 		
 		
 		// Init the webcam
-		WebCamTexture wc = new WebCamTexture(cameraName);
+		wc = new WebCamTexture(cameraName);
 
 		
 		// Assign it on the tube
@@ -33,6 +35,12 @@ public class CameraReflex: MonoBehaviour
 		
 		// Go!
 		wc.Play();
+	}
+
+	// Releases the camera when the object goes or the scene changes
+	void OnDestroy()
+	{
+		if (wc != null) wc.Stop();
 	}
 	
 }

@@ -1,5 +1,5 @@
-// Stand-in for the webcam (WebCamTexture, WebCamDevice): a device with one front-facing camera.
-// Play records that the texture plays; no picture is captured.
+// Stand-in for the webcam (WebCamTexture, WebCamDevice): a device with one front-facing camera,
+// unless a test sets devices. Play and Stop record whether the texture plays; no picture is captured.
 namespace UnityEngine
 {
 	public struct WebCamDevice
@@ -10,10 +10,11 @@ namespace UnityEngine
 
 	public class WebCamTexture : Texture
 	{
-		public static WebCamDevice[] devices { get { return new[] { new WebCamDevice { name = "Front Camera", isFrontFacing = true } }; } }
+		public static WebCamDevice[] devices = { new WebCamDevice { name = "Front Camera", isFrontFacing = true } };
 		public string deviceName { get; }
 		public bool isPlaying { get; private set; }
 		public WebCamTexture(string deviceName) { this.deviceName = deviceName; }
 		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
 	}
 }

@@ -36,5 +36,15 @@ public class DeviceTests : World
 		Assert.Equal("Front Camera", webcam.deviceName);
 		Assert.True(tube.enabled);
 		Assert.False(GameObject.Find("Broken Camera").GetComponent<OLDTVTube>().enabled);
+
+		var devices = WebCamTexture.devices;
+		WebCamTexture.devices = new WebCamDevice[0];
+		try
+		{
+			Host.Load("Boot");
+			Host.Frame();
+			Assert.Null(GameObject.Find("Main Camera").GetComponent<OLDTVTube>().reflex);
+		}
+		finally { WebCamTexture.devices = devices; }
 	}
 }
