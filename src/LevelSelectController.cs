@@ -85,9 +85,9 @@ public class LevelSelectController : MonoBehaviour
         lastPlayedLevel = PlayerPrefs.GetInt("LastPlayedLevel");
         currentLevelPosition = lastPlayedLevel;
         transform.position = theLevels[lastPlayedLevel].position;
-        // startPosition refers to this same transform, not a copy. It only matches nextTarget by
-        // reference, which happens when SetTargets picks the current node.
-        startPosition = transform;
+        // startPosition is the current node. It matches nextTarget when SetTargets picks the
+        // current node.
+        startPosition = theLevels[lastPlayedLevel];
 
         SetTargets();
 
@@ -111,7 +111,8 @@ public class LevelSelectController : MonoBehaviour
         {
             target = nextTarget;
             moveToTarget = true;
-            if (PlayerPrefs.GetInt("Level" + (currentLevelPosition + 1)) == 1)
+            if (PlayerPrefs.GetInt("Level" + (currentLevelPosition + 1)) == 1 &&
+            currentLevelPosition < theLevels.Length - 1)
             {
                 currentLevelPosition++;
             }
@@ -201,14 +202,12 @@ public class LevelSelectController : MonoBehaviour
             previousTarget = theLevels[currentLevelPosition];
         }
 
-        // When the next level is locked, nextTarget is the current node, so pressing Right stays
-        // put. At the last unlocked node nextTarget keeps its earlier value.
-        if (PlayerPrefs.GetInt("Level" + (currentLevelPosition + 1)) == 1)
+        // When the next level is locked, or this is the last node, nextTarget is the current node,
+        // so pressing Right stays put.
+        if (PlayerPrefs.GetInt("Level" + (currentLevelPosition + 1)) == 1 &&
+            currentLevelPosition <  theLevels.Length - 1)
         {
-            if (currentLevelPosition <  theLevels.Length - 1)
-            {
-                nextTarget = theLevels[currentLevelPosition + 1];
-            }
+            nextTarget = theLevels[currentLevelPosition + 1];
         }
         else
         {

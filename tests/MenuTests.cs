@@ -135,6 +135,12 @@ public class MenuTests : World
 		Assert.Equal("Level 3", Object.FindObjectOfType<LevelManager>().speechText.text);
 		Press("LeftControl");
 		Assert.Equal("Level3", Scene);
+
+		map = Map(20, 21);
+		Run(2f);
+		Assert.Equal(60f, map.transform.position.x);
+		Press("LeftControl");
+		Assert.Equal("Level20", Scene);
 	}
 
 	[Fact]
