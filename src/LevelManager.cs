@@ -376,18 +376,17 @@ public class LevelManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Only an exact total of 100 trades the coins for a life. A single add that jumps past 100 is
-    /// never converted.
+    /// A total of 100 or more trades 100 coins for a life; the coins past 100 are kept.
     /// </summary>
     public void AddCoins(int coinsToAdd)
     {
         coinCount += coinsToAdd;
         scaleCoinsText.ScaleUIText();
 
-        if (coinCount == 100)
+        if (coinCount >= 100)
         {
             AddLives(1);
-            coinCount = 0;
+            coinCount -= 100;
         }
 
         coinText.text = "" + coinCount;

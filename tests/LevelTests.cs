@@ -94,9 +94,9 @@ public class LevelTests : World
 		Assert.Equal(1, manager.coinCount);
 		Assert.Null(GameObject.Find("Coin"));
 
-		manager.coinCount = 98;
+		manager.coinCount = 97;
 		var coin = Scenes.Prefab("Coin", typeof(Coin), typeof(Animator), typeof(BoxCollider2D));
-		coin.GetComponent<Coin>().coinValue = 1;
+		coin.GetComponent<Coin>().coinValue = 2;
 		coin.GetComponent<Coin>().collectSpeed = 30f;
 		var big = Obj("BigCoin", 2f, typeof(CoinBig), typeof(SpriteRenderer), typeof(BoxCollider2D));
 		big.GetComponent<CoinBig>().bigCoinValue = 2;
@@ -110,7 +110,7 @@ public class LevelTests : World
 		Assert.Null(GameObject.Find("BigCoin"));
 		foreach (var c in coins) Touch(c.gameObject);
 		Run(1f);
-		Assert.Equal(0, manager.coinCount);
+		Assert.Equal(1, manager.coinCount);
 		Assert.Equal(6, manager.currentLives);
 
 		manager.currentHealth = 1;
