@@ -14,7 +14,8 @@ public class ShakeObject : MonoBehaviour {
 	/// Runs after Update so the offset is added after other movement this frame.
 	/// </summary>
 	void LateUpdate () {
-		
+		// Last frame's offset is taken off first, so the object shakes around where it began.
+		transform.position -= shakeActive;
 		if(shakeAmount > 0f){
 			shakeActive = new Vector3(Random.Range(-shakeAmount, shakeAmount),Random.Range(-shakeAmount, shakeAmount),0f);
 			shakeAmount -= shakeDecay * Time.deltaTime;
@@ -22,8 +23,6 @@ public class ShakeObject : MonoBehaviour {
 		else{
 			shakeActive = Vector3.zero;
 		}
-		// The offsets are added and never removed, so the object can end up moved from where it
-		// began.
 		transform.position += shakeActive;
 	}
 }

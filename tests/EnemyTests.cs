@@ -510,6 +510,9 @@ public class EnemyTests : World
 		dead.burstForceY = 8f;
 		dead.rotationForce = 90f;
 		var scaled = Obj("Scaled", 0f, typeof(ScaleEffect)).GetComponent<ScaleEffect>();
+		var shaken = Obj("Shaken", 2f, typeof(ShakeObject)).GetComponent<ShakeObject>();
+		shaken.shakeAmount = 0.5f;
+		shaken.shakeDecay = 1f;
 		Host.Frame();
 		Assert.Equal("1", explosion.GetComponent<SpriteRenderer>().sprite.name);
 		Run(0.15f);
@@ -524,6 +527,8 @@ public class EnemyTests : World
 		Assert.Equal(1f, scaled.transform.localScale.x, 4);
 		Run(0.1f);
 		Assert.True(timed == null);
+		Assert.Equal(2f, shaken.transform.position.x, 4);
+		Assert.Equal(0f, shaken.transform.position.y, 4);
 		Run(0.6f);
 		Assert.True(explosion == null);
 
