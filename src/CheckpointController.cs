@@ -121,6 +121,7 @@ public class CheckpointController : MonoBehaviour
         yield return new WaitForEndOfFrame();
         theSpriteRenderer.color = new Color(1f,1f,1f,1f);
 
+        yield return new WaitForEndOfFrame();
         theSpriteRenderer.color = new Color(1f,1f,1f,0f);
 
         yield return new WaitForEndOfFrame();

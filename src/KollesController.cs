@@ -274,9 +274,9 @@ public class KollesController : MonoBehaviour {
 		yield return new WaitForSeconds (breakTime / 3f);
 		if (isAlive) {
 			isShooting = false;
-			// Running resumes only while the player is below y = -1; otherwise the next volley
+			// Running resumes while the player is at or below y = 0; otherwise the next volley
 			// follows right away.
-			if (thePlayer.transform.position.y < -1f) {
+			if (thePlayer.transform.position.y <= 0f) {
 				running = true;
 			}
 		}

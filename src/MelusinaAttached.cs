@@ -64,7 +64,7 @@ public class MelusinaAttached : MonoBehaviour {
 
 		//ThunderPanel desactivation
 		if (GameObject.Find("ThunderPanel") != null) { thunderPanel = GameObject.Find("ThunderPanel"); }
-		thunderPanel.SetActive(false);
+		if (thunderPanel != null) { thunderPanel.SetActive(false); }
 	}
 
 	void OnTriggerEnter2D(Collider2D other) {
