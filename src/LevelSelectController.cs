@@ -111,8 +111,7 @@ public class LevelSelectController : MonoBehaviour
         {
             target = nextTarget;
             moveToTarget = true;
-            if (PlayerPrefs.GetInt("Level" + (currentLevelPosition + 1)) == 1 &&
-            currentLevelPosition < theLevels.Length - 1)
+            if (PlayerPrefs.GetInt("Level" + (currentLevelPosition + 1)) == 1)
             {
                 currentLevelPosition++;
             }
