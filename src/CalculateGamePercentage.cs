@@ -34,21 +34,21 @@ public class CalculateGamePercentage : MonoBehaviour
         }
 
         // Example: bonuses in 3 of 4 levels give 3 / 4 * 100 = 75.
-        float percentagePercentage = Mathf.RoundToInt(((float)gamePercentage/(float)numberOfLevels*100f));
-        Debug.Log(percentagePercentage + " %");
+        float percentage = Mathf.RoundToInt(gamePercentage/numberOfLevels*100f);
+        Debug.Log(percentage + " %");
         Debug.Log("Number of Levels = "+numberOfLevels);
-        percentagePercentage = percentagePercentage + coefficient;
+        percentage = percentage + coefficient;
        // The lives bonus can push the total past 100, hence the clamp.
-       if(percentagePercentage > 100f)
+       if(percentage > 100f)
 
        {
-            percentagePercentage = 100f;
+            percentage = 100f;
        }
 
 
 
         
-        percentageText.text = percentagePercentage+"%";
+        percentageText.text = percentage+"%";
     }
 
 }
