@@ -20,7 +20,6 @@ public class SignText : MonoBehaviour {
 	void DisplayText(){
 		// activeLanguage must be a valid index into textToDisplay, so each sign needs an entry for
 		// every language.
-		string text = textToDisplay[theLevelManager.activeLanguage];
-		theTextfield.text = text;
+		theTextfield.text = textToDisplay[theLevelManager.activeLanguage];
 	}
 }
