@@ -62,9 +62,9 @@ public class EnemyHealthController : MonoBehaviour {
 				myHealth -= 5;
 
 				// Random.Range with ints excludes the upper bound, so this yields 0 to 9.
-				int newNumber = Random.Range (0, 10);
+				int spawnCoin = Random.Range (0, 10);
 
-				if (newNumber < 1) {
+				if (spawnCoin < 1) {
 					Instantiate (bigCoin, new Vector3 (transform.position.x, transform.position.y + 1f, 0f), transform.rotation);
 				}
 			}

@@ -46,8 +46,8 @@ public class StreetLamp : MonoBehaviour {
 				myAnim.SetTrigger("Sway");
 			}
 			// The roll is 0..9, so a value below 2 drops a coin 20% of the time.
-			int isDead = Random.Range(0, 10);
-			if(isDead < 2)
+			int spawnCoin = Random.Range(0, 10);
+			if(spawnCoin < 2)
 			{
 				Instantiate (coin, transform.position, transform.rotation);
 			}
